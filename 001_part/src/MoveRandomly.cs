@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MoveRandomly : MonoBehaviour
+{
+    public bool doit = true;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+public class StartScript : MonoBehaviour
+{
+    public void Starte()
+    {
+        SceneManager.LoadScene("Game");
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class StartScript : MonoBehaviour
+{
+    
+    public void Starte()
+    {
+        SceneManager.LoadScene(1);
+    }
+}
