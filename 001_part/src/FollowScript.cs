@@ -1,6 +1,0 @@
-using UnityEngine;
-
-public class FollowScript : MonoBehaviour
-{
-    public GameObject followed;
-}

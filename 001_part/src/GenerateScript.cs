@@ -1,8 +1,0 @@
-using UnityEngine;
-
-public class GenerateScript : MonoBehaviour
-{
-    public GameObject[] createds;
-    public int[] amounts;
-    public float[] distances;
-}
