@@ -65,7 +65,7 @@ public static class Program
         GameObject hive = GameObject.Find("Hive");
         BeeScript[] bees = Object.FindObjectsByType<BeeScript>(FindObjectsSortMode.None);
         FlowerScript[] flowers = Object.FindObjectsByType<FlowerScript>(FindObjectsSortMode.None);
-        FlowerScript nearest = flowers.OrderBy(f => Vector3.Distance(f.transform.position, robo.transform.position)).First();
+        FlowerScript nearest = flowers.Where(f => f.pollencount > 0).OrderBy(f => Vector3.Distance(f.transform.position, robo.transform.position)).FirstOrDefault();
         GameObject camera = GameObject.Find("Main Camera");
         LineRenderer path = GameObject.Find("AttemptedPath").GetComponent<LineRenderer>();
         IEnumerable<string> played = Object.FindObjectsByType<AudioSource>(FindObjectsSortMode.None).SelectMany(a => a.played).ToList();
@@ -73,6 +73,7 @@ public static class Program
         {
             a.played.Clear();
         }
+        DanceArrowScript[] arrows = Object.FindObjectsByType<DanceArrowScript>(FindObjectsSortMode.None).Where(a => a.speed != 0).OrderBy(a => a.transform.position.y).ToArray();
         float[] buzz = bees.Select(b => b.GetComponent<AudioSource>().pitch).DefaultIfEmpty(1).ToArray();
         return $"{time} robo={robo.transform.position} pollen={robo.pollen:0.0} dance={robo.state} move={robo.DanceMove}"
             + $" | hive={hive.GetComponent<SpriteRenderer>().sprite.name}{(hive.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled ? "+crown" : "")}"
@@ -81,8 +82,9 @@ public static class Program
             + $" faces={Count(bees.Select(b => b.transform.GetChild(1).GetChild(2).GetComponent<SpriteRenderer>().sprite.name))} buzz={buzz.Min():0.00}..{buzz.Max():0.00}"
             + $" lines={Object.FindObjectsByType<LineRenderer>(FindObjectsSortMode.None).Count(l => l != path)} path={(path.enabled ? path.positionCount : 0)}"
             + $" | flowers={flowers.Count(f => f.pollencount > 0)}/{flowers.Length} wilted={flowers.Count(f => f.GetComponent<SpriteRenderer>().sprite == f.sulki)}"
-            + $" nearest={nearest.transform.position} pollen {nearest.pollencount:0.0}"
-            + $" | arrows={Object.FindObjectsByType<DanceArrowScript>(FindObjectsSortMode.None).Count(a => a.speed != 0)} holes={(GameObject.Find("UpArrow").GetComponent<Image>().enabled ? "shown" : "hidden")}"
+            + $" nearest={nearest?.transform.position} pollen {nearest?.pollencount:0.0}"
+            + $" | arrows={arrows.Length} next={arrows.Where(a => a.GetComponent<Image>().enabled).Select(a => a.gameObject.name.Replace("Drop(Clone)", "@") + a.transform.position.y.ToString("0")).FirstOrDefault()}"
+            + $" holes={(GameObject.Find("UpArrow").GetComponent<Image>().enabled ? "shown" : "hidden")}"
             + $" | camera={camera.GetComponent<FollowScript>().followed.name} size={camera.GetComponent<Camera>().orthographicSize:0.00}"
             + $" | played={Count(played)}";
     }

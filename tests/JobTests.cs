@@ -163,7 +163,7 @@ public class JobTests
         Assert.Equal(5, GameObject.Find("AttemptedPath").GetComponent<LineRenderer>().positionCount);
         Play("press Space", "wait 1", "release Space");
         Assert.True(GameObject.Find("UpArrow").GetComponent<Image>().enabled);
-        DanceArrowScript first = Falling[0];
+        DanceArrowScript first = Falling[0], last = Falling[2];
         Assert.Equal(3, Falling.Length);
         string said = WaitUntil(() => first.transform.position.y <= 5, 500);
         string key = first.gameObject.name.Replace("Drop(Clone)", "");
@@ -172,6 +172,7 @@ public class JobTests
         Assert.InRange(first.error, 0f, 0.05f);
         Assert.False(first.GetComponent<Image>().enabled);
         said += WaitUntil(() => Robo.state == MoveScript.State.Normal, 500);
+        Assert.InRange(last.transform.position.y, -207.3f, -200);
         Assert.Contains("played=Lyhytnuotti@1.50", said);
         Assert.Contains("Lyhytnuotti@1.41", said);
         Assert.Empty(Falling);

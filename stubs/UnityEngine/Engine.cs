@@ -11,6 +11,7 @@ namespace UnityEngine
         internal static List<GameObject> live = new List<GameObject>();
         internal static HashSet<GameObject> destroyed = new HashSet<GameObject>();
         static bool building;
+        static long frames;
 
         // Builds a scene or prefabs: Awake waits until all of it is there.
         public static void Build(Action build)
@@ -54,7 +55,7 @@ namespace UnityEngine
         // One frame: Start where due, every FixedUpdate, every Update, then destroyed objects go.
         public static void Frame()
         {
-            Time.time += Time.deltaTime;
+            Time.time = (float)(++frames * (double)Time.deltaTime);
             Input.down = new HashSet<KeyCode>(Input.held.Except(Input.before));
             Input.up = new HashSet<KeyCode>(Input.before.Except(Input.held));
             Input.before = new HashSet<KeyCode>(Input.held);

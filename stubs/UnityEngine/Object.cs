@@ -138,11 +138,6 @@ namespace UnityEngine
         {
             return owner.GetComponent<T>();
         }
-
-        public T[] GetComponentsInChildren<T>()
-        {
-            return owner.GetComponentsInChildren<T>();
-        }
     }
 
     public class Behaviour : Component
@@ -164,7 +159,7 @@ namespace UnityEngine
     {
         internal List<Transform> children = new List<Transform>();
         Transform up;
-        public Vector3 localPosition;
+        internal Vector3 localPosition;
         public Quaternion rotation;
 
         public Vector3 position

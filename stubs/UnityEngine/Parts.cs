@@ -67,7 +67,7 @@ namespace UnityEngine
     {
         public float pitch = 1, volume = 1;
         // What was played, clip name and pitch, for the host to show.
-        public List<string> played = new List<string>();
+        public List<string> played { get; } = new List<string>();
 
         public void PlayOneShot(AudioClip clip)
         {
