@@ -55,11 +55,11 @@ public static class Program
     // One line of what the screen shows.
     static string Status()
     {
-        string time = $"t={Time.time:0.00}";
+        string time = $"t={Time.time:0.00} difficulty={Di.di.difficulty}";
         if(GameObject.Find("Hive") == null)
         {
             IEnumerable<string> moving = Object.FindObjectsByType<MoveRandomly>(FindObjectsSortMode.None).Where(b => b.doit).Select(b => b.gameObject.name);
-            return $"{time} menu difficulty={Di.di.difficulty} moving={string.Join(",", moving)}";
+            return $"{time} menu moving={string.Join(",", moving)}";
         }
         MoveScript robo = GameObject.Find("RoboBee").GetComponent<MoveScript>();
         GameObject hive = GameObject.Find("Hive");
@@ -68,8 +68,9 @@ public static class Program
         FlowerScript nearest = flowers.Where(f => f.pollencount > 0).OrderBy(f => Vector3.Distance(f.transform.position, robo.transform.position)).FirstOrDefault();
         GameObject camera = GameObject.Find("Main Camera");
         LineRenderer path = GameObject.Find("AttemptedPath").GetComponent<LineRenderer>();
-        IEnumerable<string> played = Object.FindObjectsByType<AudioSource>(FindObjectsSortMode.None).SelectMany(a => a.played).ToList();
-        foreach(AudioSource a in Object.FindObjectsByType<AudioSource>(FindObjectsSortMode.None))
+        AudioSource[] sources = Object.FindObjectsByType<AudioSource>(FindObjectsSortMode.None);
+        List<string> played = sources.SelectMany(a => a.played).ToList();
+        foreach(AudioSource a in sources)
         {
             a.played.Clear();
         }

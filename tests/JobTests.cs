@@ -80,12 +80,12 @@ public class JobTests
     public void ChooseDifficulty()
     {
         Assert.Equal("easy", Di.di.difficulty);
-        Assert.EndsWith("difficulty=hard moving=HardBee0,HardBee1", Play("click Hard", "wait 1"));
+        Assert.Matches("difficulty=hard menu moving=HardBee0,HardBee1$", Play("click Hard", "wait 1"));
         Assert.Equal(30f, Di.di.dancehitmaxoffset);
         Assert.Equal(2.6f, Di.di.generatordistmulti);
         Assert.Equal(new Vector3(-6, -2), GameObject.Find("EasyBee0").transform.position);
         Assert.NotEqual(new Vector3(6, -2), GameObject.Find("HardBee0").transform.position);
-        Assert.EndsWith("difficulty=medium moving=MediumBee0,MediumBee1", Play("click Medium", "wait 1"));
+        Assert.Matches("difficulty=medium menu moving=MediumBee0,MediumBee1$", Play("click Medium", "wait 1"));
         Assert.Equal(50f, Di.di.dancehitmaxoffset);
         Assert.Equal(1.75f, Di.di.maxmulti);
     }
