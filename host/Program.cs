@@ -22,9 +22,9 @@ public static class Program
     public static string Do(string line)
     {
         string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        if(words.Length == 2 && words[0] == "click" && GameObject.Find(words[1]) != null)
+        GameObject button = words.Length == 2 && words[0] == "click" ? GameObject.Find(words[1]) : null;
+        if(button != null)
         {
-            GameObject button = GameObject.Find(words[1]);
             button.GetComponent<SetDifficulty>()?.SetDiffi();
             button.GetComponent<StartScript>()?.Starte();
             return "clicked " + words[1];

@@ -69,9 +69,15 @@ public class JobTests
         Play("click Start", "wait 1", "press LeftShift", "wait 1", "press RightArrow", "wait " + frames, "release RightArrow", "release LeftShift", "wait 1");
     }
 
+    // The key and hole of an arrow: "RightArrowDrop(Clone)" falls to "RightArrow".
+    static string Key(DanceArrowScript arrow)
+    {
+        return arrow.gameObject.name.Replace("Drop(Clone)", "");
+    }
+
     static void Hit(DanceArrowScript arrow, float above)
     {
-        string key = arrow.gameObject.name.Replace("Drop(Clone)", "");
+        string key = Key(arrow);
         arrow.transform.position = GameObject.Find(key).transform.position + Vector3.up * (above + 7.2f);
         Play("press " + key, "wait 1", "release " + key, "wait 1");
     }
@@ -166,7 +172,7 @@ public class JobTests
         DanceArrowScript first = Falling[0], last = Falling[2];
         Assert.Equal(3, Falling.Length);
         string said = WaitUntil(() => first.transform.position.y <= 5, 500);
-        string key = first.gameObject.name.Replace("Drop(Clone)", "");
+        string key = Key(first);
         Play("press " + key, "wait 1", "release " + key);
         Assert.Equal(key.Replace("Arrow", "").ToLower(), Robo.DanceMove);
         Assert.InRange(first.error, 0f, 0.05f);
