@@ -344,7 +344,7 @@ public class JobTests
         Assert.All(All<BeeScript>(), b => Assert.Equal("deadbee", b.transform.GetChild(1).GetComponent<SpriteRenderer>().sprite.name));
         Assert.Contains("angry", said);
         Assert.Contains("camera=Hive", said);
-        Assert.Contains("gameoverbuzz", said);
+        Assert.Equal(1, said.Split("gameoverbuzz").Length - 1);
         Assert.Equal("deadhive", Hive.GetComponent<SpriteRenderer>().sprite.name);
     }
 

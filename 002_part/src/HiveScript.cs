@@ -125,9 +125,10 @@ public class HiveScript : MonoBehaviour
 
     public void ReallyDie()
     {
-        if(!haswon)
+        if(!haswon && !alldied)
         {
             GetComponent<AudioSource>().PlayOneShot((AudioClip)Resources.Load("gameoverbuzz"));
+            alldied = true;
         }
         if(Random.Range(0,20)==0)
         {
