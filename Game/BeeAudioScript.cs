@@ -14,16 +14,16 @@ public class BeeAudioScript : MonoBehaviour
         {
             int[] outcomes = {-1, 0, 2, 4, 4, 4, 5, 7, 7, 7, 9, 11, 12};
             int[] depressed = {-1, 0, 1, 3, 3, 3, 5, 6, 7, 8, 11, 12};
-            int[] guse = outcomes;
+            int[] scale = outcomes;
             if(GetComponent<MoveScript>().myhive.GetComponent<HiveScript>().health<200)
             {
-                guse = depressed;
+                scale = depressed;
             }
             else if(GetComponent<MoveScript>().myhive.GetComponent<HiveScript>().health<400 && Random.Range(0,2)==0)
             {
-                guse = depressed;
+                scale = depressed;
             }
-            int outcome = guse[Random.Range(0,guse.Length)];
+            int outcome = scale[Random.Range(0,scale.Length)];
             float small = 1f;
             if(Random.Range(0,3) == 0)
             {

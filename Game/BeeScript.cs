@@ -264,26 +264,26 @@ public class BeeScript : MonoBehaviour
             }
         }
     }
-    public void MaybeAddLine(List<Vector3> rr)
+    public void MaybeAddLine(List<Vector3> path)
     {
-        if(Vector3.Distance(rr[rr.Count-1],ms.myhive.transform.position)>6)
+        if(Vector3.Distance(path[path.Count-1],ms.myhive.transform.position)>6)
         {
             GameObject k = new GameObject();
             LineRenderer line = k.AddComponent<LineRenderer>();
             pathstointerestings.Add(line);
-            line.positionCount = rr.Count;
+            line.positionCount = path.Count;
             line.startWidth=0.1f;
             line.endWidth=0.1f;
-            line.SetPositions(rr.ToArray());
-            pathstointerestings_lists.Add(rr);
+            line.SetPositions(path.ToArray());
+            pathstointerestings_lists.Add(path);
         }
         
     }
-    public void MaybeRemoveLine(List<Vector3> rr)
+    public void MaybeRemoveLine(List<Vector3> path)
     {
         for(int i = 0;i<pathstointerestings_lists.Count;i++)
         {
-            if(pathstointerestings_lists[i] == rr)
+            if(pathstointerestings_lists[i] == path)
             {
                 Destroy(pathstointerestings[i].gameObject);
                 pathstointerestings_lists.RemoveAt(i);

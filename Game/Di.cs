@@ -23,7 +23,7 @@ public class Di
         SetDifficulty("easy");
     }
 
-    private static void Derp()
+    private static void ApplyDifficulty()
     {
         di.dancehitmaxoffset = 50;
         di.generatordistmulti = 1.6f;
@@ -54,6 +54,6 @@ public class Di
     public static void SetDifficulty(string diff)
     {
         di.difficulty = diff;
-        Derp();
+        ApplyDifficulty();
     }
 }

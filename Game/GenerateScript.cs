@@ -13,8 +13,8 @@ public class GenerateScript : MonoBehaviour
             {
                 GameObject res = Object.Instantiate(createds[i]);
                 float dist = Random.Range(10f,distances[i])*Di.di.generatordistmulti;
-                float rott = Random.Range(0f,2*Mathf.PI);
-                res.transform.position = new Vector3(dist*Mathf.Cos(rott),dist*Mathf.Sin(rott),0);
+                float angle = Random.Range(0f,2*Mathf.PI);
+                res.transform.position = new Vector3(dist*Mathf.Cos(angle),dist*Mathf.Sin(angle),0);
             }
         }
     }

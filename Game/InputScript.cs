@@ -188,69 +188,69 @@ public class InputScript : MonoBehaviour
                 if(Time.time > notetimes[0])
                 {
                     notetimes.RemoveAt(0);
-                    AudioSource amps = GameObject.Find("MusicPlayer").GetComponent<AudioSource>();
-                    amps.pitch = pitches[0];
-                    amps.PlayOneShot((AudioClip)Resources.Load("Lyhytnuotti"));
+                    AudioSource musicplayer = GameObject.Find("MusicPlayer").GetComponent<AudioSource>();
+                    musicplayer.pitch = pitches[0];
+                    musicplayer.PlayOneShot((AudioClip)Resources.Load("Lyhytnuotti"));
                     pitches.RemoveAt(0);
                 }
 
             }
 
 
-            List<GameObject> toH = null;
-            GameObject tUH = null;
+            List<GameObject> drops = null;
+            GameObject hole = null;
             if(Input.GetKeyDown(KeyCode.RightArrow))
             {
-                toH = RightArrowDrops;
-                tUH = RightArrowHole;
+                drops = RightArrowDrops;
+                hole = RightArrowHole;
             }
             if(Input.GetKeyDown(KeyCode.LeftArrow))
             {
-                toH = LeftArrowDrops;
-                tUH = LeftArrowHole;
+                drops = LeftArrowDrops;
+                hole = LeftArrowHole;
             }
             if(Input.GetKeyDown(KeyCode.UpArrow))
             {
-                toH = UpArrowDrops;
-                tUH = UpArrowHole;
+                drops = UpArrowDrops;
+                hole = UpArrowHole;
             }
             if(Input.GetKeyDown(KeyCode.DownArrow))
             {
-                toH = DownArrowDrops;
-                tUH = DownArrowHole;
+                drops = DownArrowDrops;
+                hole = DownArrowHole;
             }
-            if(toH != null)
+            if(drops != null)
             {
                 
-                for(int i = toH.Count - 1; i >= 0; i--)
+                for(int i = drops.Count - 1; i >= 0; i--)
                 {
                     
-                    if(Vector3.Distance(toH[i].transform.position, tUH.transform.position) < Di.di.dancehitmaxoffset)
+                    if(Vector3.Distance(drops[i].transform.position, hole.transform.position) < Di.di.dancehitmaxoffset)
                     {
-                        float dist = (Vector3.Distance(toH[i].transform.position, tUH.transform.position) / (Di.di.dancehitmaxoffset * 2));
+                        float dist = (Vector3.Distance(drops[i].transform.position, hole.transform.position) / (Di.di.dancehitmaxoffset * 2));
                         if(dist > .3f)
                         {
                             lastbadtime = Time.time;
                         }
-                        toH[i].GetComponent<DanceArrowScript>().error = dist;
-                        toH[i].GetComponent<Image>().enabled = false;
-                        toH.RemoveAt(i);
+                        drops[i].GetComponent<DanceArrowScript>().error = dist;
+                        drops[i].GetComponent<Image>().enabled = false;
+                        drops.RemoveAt(i);
 
                         
                         
-                        if(tUH == LeftArrowHole)
+                        if(hole == LeftArrowHole)
                         {
                             ms.DanceMove = "left";
                         }
-                        if(tUH == RightArrowHole)
+                        if(hole == RightArrowHole)
                         {
                             ms.DanceMove = "right";
                         }
-                        if(tUH == UpArrowHole)
+                        if(hole == UpArrowHole)
                         {
                             ms.DanceMove = "up";
                         }
-                        if(tUH == DownArrowHole)
+                        if(hole == DownArrowHole)
                         {
                             ms.DanceMove = "down";
                         }
@@ -392,10 +392,10 @@ public class InputScript : MonoBehaviour
 
                         for(int z = 0; z < 4; z++)
                         {
-                            int scaledeggg =  scale[scaledeg];
+                            int semitones = scale[scaledeg];
                             scaledeg++;
                             scaledeg %= scale.Length;
-                            pitches.Add(Mathf.Pow(2, scaledeggg / 12f));
+                            pitches.Add(Mathf.Pow(2, semitones / 12f));
                         }
                         print(pitches.Count);
 
@@ -415,11 +415,11 @@ public class InputScript : MonoBehaviour
             if(ms.state == MoveScript.State.Dance)
             {
                 GetComponent<MoveScript>().state = MoveScript.State.Normal;
-                DanceArrowScript[] arrrrrraaaay = FindObjectsByType<DanceArrowScript>(FindObjectsSortMode.None);
-                for(int i = 0; i < arrrrrraaaay.Length; i++)
+                DanceArrowScript[] arrows = FindObjectsByType<DanceArrowScript>(FindObjectsSortMode.None);
+                for(int i = 0; i < arrows.Length; i++)
                 {
-                    if(arrrrrraaaay[i].speed != 0)
-                        Destroy(arrrrrraaaay[i].gameObject);
+                    if(arrows[i].speed != 0)
+                        Destroy(arrows[i].gameObject);
                 }
                 
                 RightArrowHole.GetComponent<Image>().enabled = false;
@@ -451,10 +451,10 @@ public class InputScript : MonoBehaviour
         Vector3 pos = Path[0];
         Realized.Add(pos);
         int f = 1;
-        foreach(GameObject nott in AllDrops)
+        foreach(GameObject drop in AllDrops)
         {
             Vector3 thisdir = (Path[f] - Path[f - 1]);
-            thisdir += (Vector3)(UnityEngine.Random.insideUnitCircle) * nott.GetComponent<DanceArrowScript>().error * 3;
+            thisdir += (Vector3)(UnityEngine.Random.insideUnitCircle) * drop.GetComponent<DanceArrowScript>().error * 3;
             pos += thisdir;
             Realized.Add(pos);
             f++;

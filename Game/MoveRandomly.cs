@@ -4,10 +4,10 @@ public class MoveRandomly : MonoBehaviour
 {
     public bool doit;
     Vector3 initial;
-    float mine;
+    float speedmul;
     void Awake()
     {
-        mine = Random.Range(1.0f, 1.2f);
+        speedmul = Random.Range(1.0f, 1.2f);
         initial = transform.position;
     }
 
@@ -15,7 +15,7 @@ public class MoveRandomly : MonoBehaviour
     {
         if(doit)
         {
-            transform.position = initial + new Vector3(Mathf.Sin(Time.time * 6 * mine) * 20, Mathf.Cos(Time.time * 3 * mine) * 20);
+            transform.position = initial + new Vector3(Mathf.Sin(Time.time * 6 * speedmul) * 20, Mathf.Cos(Time.time * 3 * speedmul) * 20);
         }
         else
         {

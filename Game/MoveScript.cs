@@ -63,16 +63,16 @@ public class MoveScript : MonoBehaviour
 
     void Update()
     {
-        float omitta;
+        float targetheight;
         if(movevector == Vector3.zero)
         {
             t += Time.deltaTime;
-            omitta = baseheight + Mathf.Sin(t) * .2f * wobble;
+            targetheight = baseheight + Mathf.Sin(t) * .2f * wobble;
         }
         else
         {
             t += Time.deltaTime/2;
-            omitta = (baseheight - .2f) + Mathf.Sin(t) * .1f * wobble;
+            targetheight = (baseheight - .2f) + Mathf.Sin(t) * .1f * wobble;
         }
         if(dead)
         {
@@ -122,9 +122,9 @@ public class MoveScript : MonoBehaviour
             {
                 dead = true;
                 gameObject.tag = "Untagged";
-                foreach(Renderer renderrrr in gameObject.GetComponentsInChildren<Renderer>())
+                foreach(Renderer rend in gameObject.GetComponentsInChildren<Renderer>())
                 {
-                    renderrrr.enabled = false;
+                    rend.enabled = false;
                 }
                 
                 transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
@@ -165,7 +165,7 @@ public class MoveScript : MonoBehaviour
             dancewobble = Vector3.MoveTowards(dancewobble, new Vector3(Mathf.Cos(Time.time * 3) * .3f, Mathf.Sin(Time.time * -4) * .2f), .02f);
         }
         
-        height = Mathf.MoveTowards(height, omitta, .01f);
+        height = Mathf.MoveTowards(height, targetheight, .01f);
         transform.GetChild(1).position = transform.position + (Vector3.up * height) + dancewobble;
         transform.GetChild(2).position = transform.GetChild(1).position + Vector3.down * (.3f) + dancewobble;
         if(pollen > 0)

@@ -10,15 +10,15 @@ public class SetDifficulty : MonoBehaviour
     {
         Di.SetDifficulty(mydiff);
 
-        foreach(GameObject gomj in GameObject.FindGameObjectsWithTag("MenuBee"))
+        foreach(GameObject menubee in GameObject.FindGameObjectsWithTag("MenuBee"))
         {
-            if(mybees.Contains(gomj))
+            if(mybees.Contains(menubee))
             {
-                gomj.GetComponent<MoveRandomly>().doit = true;
+                menubee.GetComponent<MoveRandomly>().doit = true;
             }
             else
             {
-                gomj.GetComponent<MoveRandomly>().doit = false;
+                menubee.GetComponent<MoveRandomly>().doit = false;
             }
         }
     }
