@@ -162,7 +162,7 @@ public class InputScript : MonoBehaviour
                 Path.Add(transform.position);
                 Path.Add(transform.position);
                 AttemptedPath.positionCount = 2;
-                AttemptedPath.GetComponent<LineRenderer>().enabled = true;
+                AttemptedPath.enabled = true;
                 AttemptedPath.SetPositions(Path.ToArray());
                 Path.RemoveAt(1);
             }
@@ -260,7 +260,7 @@ public class InputScript : MonoBehaviour
                 }
             }
         }
-        if(GetComponent<MoveScript>().state == MoveScript.State.Dance)
+        if(ms.state == MoveScript.State.Dance)
         {
              if(AllDrops.Count > 0 && AllDrops[AllDrops.Count - 1].transform.position.y < -200)
             {
@@ -283,7 +283,7 @@ public class InputScript : MonoBehaviour
         {
             if(Path.Count > 0)
             {
-                GetComponent<MoveScript>().state = MoveScript.State.Dance;
+                ms.state = MoveScript.State.Dance;
                 dancestart = Time.time;
                 ms.DanceMove = "some";
                 RightArrowHole.GetComponent<Image>().enabled = true;
@@ -414,7 +414,7 @@ public class InputScript : MonoBehaviour
         {
             if(ms.state == MoveScript.State.Dance)
             {
-                GetComponent<MoveScript>().state = MoveScript.State.Normal;
+                ms.state = MoveScript.State.Normal;
                 DanceArrowScript[] arrows = FindObjectsByType<DanceArrowScript>(FindObjectsSortMode.None);
                 for(int i = 0; i < arrows.Length; i++)
                 {

@@ -49,8 +49,8 @@ public class MoveScript : MonoBehaviour
         
         DanceMove = "";
 
-        wingorigrot0 = transform.GetChild(1).GetChild(0).transform.eulerAngles.z;
-        wingorigrot1 = transform.GetChild(1).GetChild(1).transform.eulerAngles.z;
+        wingorigrot0 = transform.GetChild(1).GetChild(0).eulerAngles.z;
+        wingorigrot1 = transform.GetChild(1).GetChild(1).eulerAngles.z;
 
         flapp = 1;
         wobble = 1;
@@ -136,8 +136,8 @@ public class MoveScript : MonoBehaviour
             
         }
 
-        transform.GetChild(1).GetChild(0).transform.rotation = Quaternion.Euler(0, 0, wingorigrot0 + (Mathf.Sin(Time.time * 44) * 28 * flapp));
-        transform.GetChild(1).GetChild(1).transform.rotation = Quaternion.Euler(0, 0, wingorigrot1 + (Mathf.Sin(Time.time * 44) * 23 * flapp));
+        transform.GetChild(1).GetChild(0).rotation = Quaternion.Euler(0, 0, wingorigrot0 + (Mathf.Sin(Time.time * 44) * 28 * flapp));
+        transform.GetChild(1).GetChild(1).rotation = Quaternion.Euler(0, 0, wingorigrot1 + (Mathf.Sin(Time.time * 44) * 23 * flapp));
 
         if(DanceMove == "")
         {
@@ -199,8 +199,7 @@ public class MoveScript : MonoBehaviour
             float inits = hit.collider.gameObject.GetComponent<FlowerScript>().pollencount;
             if(inits > 0)
             {
-                float max = maxpollen;
-                float rem = Mathf.Max(0, inits - max);
+                float rem = Mathf.Max(0, inits - maxpollen);
                 float actual = inits - rem;
                 pollen += actual;
                 hit.collider.gameObject.GetComponent<FlowerScript>().pollencount = rem;
