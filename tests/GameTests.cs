@@ -9,10 +9,10 @@ using Random = UnityEngine.Random;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// The jobs as the host plays them: its scenes, its typed commands, the stand-in's Random seeded.
-public class JobTests
+// What the game does, as the host plays it: its scenes, its typed commands, the stand-in's Random seeded.
+public class GameTests
 {
-    public JobTests()
+    public GameTests()
     {
         Random.InitState(1);
         Input.held.Clear();
